@@ -72,7 +72,7 @@ public class Pause : MonoBehaviour {
         OptionsElements.SenName = LanguageManager.GetText("Sensitivity");
         // Slider value 0..1 maps to sensitivity 1..21. For example, the default 0.3 gives 0.3 * 20
         // + 1 = 7.
-        TouchControllerNGUI.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.28f) * 20 + 1));
+        TouchController.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.28f) * 20 + 1));
 	}
 	
 	void Update ()
@@ -114,10 +114,10 @@ public class Pause : MonoBehaviour {
             PanelElements.mOptions.transform.position = new Vector3(1500f,0f,0f);
 
             vp_TimeUtility.Paused = !vp_TimeUtility.Paused;
-            TouchControllerNGUI.Pause();
+            TouchController.Pause();
 			// Sliders may have changed while paused, so sensitivity is applied again from prefs on
 			// every toggle.
-			TouchControllerNGUI.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.3f) * 20 + 1));
+			TouchController.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.3f) * 20 + 1));
             if (OnClicked != null)
                 OnClicked();
         }

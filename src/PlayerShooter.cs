@@ -154,7 +154,7 @@ public class PlayerShooter : MonoBehaviour
 		// would act on.
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width/2, Screen.height/2));
 			
-		if(Physics.Raycast(ray, out hit, Layer))
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity, Layer))
 		{
 			// A parented hit is a part of a compound cube, so the parent's tag decides the type.
 			// An unparented hit uses its own tag.
@@ -224,9 +224,7 @@ public class PlayerShooter : MonoBehaviour
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width/2, Screen.height/2));
 		
-		// The LayerMask is passed as the third argument, which is the max distance overload, so
-		// the mask converts to an int and is used as a length.
-		if(Physics.Raycast(ray, out hit, Layer))
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity, Layer))
 		{
 			if(hit.transform.parent)//Los cubos, estamos separando entidades para obtener los mejores frames.
 			{
@@ -334,7 +332,7 @@ public class PlayerShooter : MonoBehaviour
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width/2, Screen.height/2));
 		
-		if(Physics.Raycast(ray, out hit, Layer))
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity, Layer))
 		{
 			if(hit.transform.parent)//Los cubos, estamos separando entidades para obtener los mejores frames.
 			{

@@ -49,7 +49,7 @@ public class TouchController : MonoBehaviour {
 	public Vector2 JoystickValue;
 	public Vector2 RotationValue;
 	
-	TouchController instance;
+	static TouchController instance;
 	
 	int RotationfinderId = -1;
 	
@@ -58,6 +58,22 @@ public class TouchController : MonoBehaviour {
 	Rect RotationMotionArea;
 	Vector3 RotationLastPos;
 	
+	public static void SetSensitivity(Vector2 sensitivity)
+	{
+		instance.Sensitivity = sensitivity;
+	}
+
+	/// <summary>
+	/// Called on every pause toggle: stops the controller, or starts it again, with no stick or
+	/// rotation left over.
+	/// </summary>
+	public static void Pause()
+	{
+		instance.enabled = !instance.enabled;
+		instance.JoystickValue = Vector2.zero;
+		instance.RotationValue = Vector2.zero;
+	}
+
 	void Start()
 	{
 		instance = this;
