@@ -162,6 +162,12 @@ public class Menu : MonoBehaviour {
         mSelectLevel.transform.position = Vector3.zero;
     }
 
+    void OnHelp()
+    {
+        mMenu.transform.position = new Vector3(1500, 0, 0);
+        mHelp.transform.position = Vector3.zero;
+    }
+
     void OnHelpBack()
     {
         mHelp.transform.position = new Vector3(1500, 0, 0);
