@@ -72,7 +72,7 @@ public class Pause : MonoBehaviour {
         OptionsElements.SenName = LanguageManager.GetText("Sensitivity");
         // Slider value 0..1 maps to sensitivity 1..21. For example, the default 0.3 gives 0.3 * 20
         // + 1 = 7.
-        TouchController.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.28f) * 20 + 1));
+        TouchController.SetSensitivity(new Vector2(PlayerPrefs.GetFloat("SenX", 0.3f) * 20 + 1f, PlayerPrefs.GetFloat("SenY", 0.3f) * 20 + 1));
 	}
 	
 	void Update ()
