@@ -8,10 +8,10 @@ using Xunit;
 
 public class GameTests
 {
-    /// <summary>A fresh game that has run the commands, one a line.</summary>
-    internal static Host Play(string commands)
+    /// <summary>The game (a fresh one if none is given) after the commands, one a line.</summary>
+    internal static Host Play(string commands, Host host = null)
     {
-        var host = new Host();
+        host ??= new Host();
         foreach (var line in commands.Split('\n')) host.Run(line);
         return host;
     }
@@ -22,13 +22,15 @@ public class GameTests
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
-        try { foreach (var line in commands.Split('\n')) host.Run(line); }
+        try { Play(commands, host); }
         finally { Console.SetOut(console); }
         return output.ToString();
     }
 
-    internal static T Find<T>(string name) => GameObject.All.Find(g => g.name == name).GetComponent<T>();
-    internal static Vector3 Position(string name) => GameObject.All.Find(g => g.name == name).transform.position;
+    internal static GameObject Obj(string name) => GameObject.All.Find(g => g.name == name);
+    internal static T Find<T>(string name) => Obj(name).GetComponent<T>();
+    internal static Vector3 Position(string name) => Obj(name).transform.position;
+    internal static string Text(string name) => Find<UILabel>(name).text;
 
     [Fact]
     public void LanguageFilesGiveTheTextsOfBothLanguages()
