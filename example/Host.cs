@@ -283,7 +283,7 @@ public class Host
         }
 
         Place("CubePickUp", 0, 1, 4, "CubePickUp");
-        Place("CubeSetPickUp", -6, 0, 4, "CubeSetPickUp");
+        Place("CubeSetPickUp", -1, 0, 1, "CubeSetPickUp");
         var jump = Place("CubeJump", 3, 1, 4, "CubeJump", solid: false);
         Place("JumpBody", 0, 0, 0, parent: jump);
         Place("JumpPad", 0, 0.5f, 0, parent: Obj("JumpBody"), solid: false);

@@ -285,6 +285,7 @@ public class TouchController : MonoBehaviour {
 			}
 			if(Input.GetMouseButtonUp(0))
 			{
+				JoystickValue = Vector2.zero;
 				Joystick.StaticJoystick.Moved = false;
 				Joystick.Stick.transform.position = Joystick.StaticJoystick.StickPosition;
 			}
