@@ -121,9 +121,8 @@ namespace UnityEngine
     /// <summary>No network here: a download finishes at once with no text.</summary>
     public class WWW
     {
-        public readonly string url;
         public string text => "";
-        public WWW(string url) { this.url = url; }
+        public WWW(string url) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
