@@ -211,11 +211,10 @@ public class LevelTests
         Assert.True(Find<UISprite>("ButtonBBackground").color.g > 0.99f);
         Play("aim JumpBody\nframe 60", host);
         Assert.True(Find<UISprite>("ButtonABackground").color.r < 0.01f && Find<UISprite>("ButtonBBackground").color.r < 0.01f);
-        Obj("CubeDrag").transform.position = new Vector3(0, 1.8f, 2);
         Play("aim CubeDrag\nframe 60", host);
         Assert.True(Find<UISprite>("ButtonBBackground").color.r < 0.01f && Find<UISprite>("ButtonBBackground").color.b > 0.99f);
-        Obj("CubeDrag").transform.position = new Vector3(0, 1.8f, 3);
-        Play("frame 60", host);
+        Obj("CubeDrag").transform.position = new Vector3(3, 1, -2);
+        Play("aim CubeDrag\nframe 60", host);
         Assert.True(Find<UISprite>("ButtonBBackground").color.r > 0.99f);
     }
 
