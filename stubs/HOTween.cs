@@ -25,10 +25,11 @@ namespace Holoville.HOTween
             foreach (var (name, value, relative) in parms.props)
             {
                 var p = target.GetType().GetProperty(name);
-                object now = p != null ? p.GetValue(target) : target.GetType().GetField(name).GetValue(target), end = value;
+                var f = p == null ? target.GetType().GetField(name) : null;
+                object now = p != null ? p.GetValue(target) : f.GetValue(target), end = value;
                 if (now is Quaternion q && value is Vector3 e) end = relative ? q * Quaternion.Euler(e) : Quaternion.Euler(e);
                 else if (relative && value is Vector3 v) end = (Vector3)now + v;
-                if (p != null) p.SetValue(target, end); else target.GetType().GetField(name).SetValue(target, end);
+                if (p != null) p.SetValue(target, end); else f.SetValue(target, end);
             }
             parms.onStepComplete?.Invoke();
         }

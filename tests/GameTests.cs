@@ -27,6 +27,7 @@ public class GameTests
         return output.ToString();
     }
 
+    internal static readonly Vector3 OffScreen = new Vector3(1500, 0, 0);
     internal static GameObject Obj(string name) => GameObject.All.Find(g => g.name == name);
     internal static T Find<T>(string name) => Obj(name).GetComponent<T>();
     internal static Vector3 Position(string name) => Obj(name).transform.position;

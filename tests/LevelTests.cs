@@ -4,7 +4,6 @@ using static GameTests;
 
 public class LevelTests
 {
-    static readonly Vector3 OffScreen = new Vector3(1500, 0, 0);
     static PlayerShooter Shooter => Find<PlayerShooter>("MainCamera");
     static vp_FPPlayerEventHandler Player => Find<vp_FPPlayerEventHandler>("Player");
     static TouchController Touch => Find<TouchController>("TouchController");

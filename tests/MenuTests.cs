@@ -4,8 +4,6 @@ using static GameTests;
 
 public class MenuTests
 {
-    static readonly Vector3 OffScreen = new Vector3(1500, 0, 0);
-
     [Fact]
     public void MenuButtonsMovePanelsOnAndOffScreen()
     {
