@@ -165,7 +165,7 @@ public class TouchController : MonoBehaviour {
 			{
 				if(Joystick.DynamicJoystick.MoveId == curTouch.fingerId)
 				{
-					
+					Joystick.DynamicJoystick.MoveId = -1;
 					Joystick.DynamicJoystick.Moved = false;
 					Joystick.Joy.SetActive(false);
 					Joystick.Stick.SetActive(false);

@@ -100,10 +100,11 @@ public class LevelTests
         var host = Play("load Level1\ntouch 0 Began 100 100\ntouch 0 Moved 400 300");
         Assert.True(Obj("Joy").activeSelf);
         Assert.Equal(0.1f, ((Vector3)Touch.JoystickValue).magnitude, 4);
-        Play("touch 0 Ended 400 300\ntouch 1 Began 900 300\ntouch 1 Moved 950 320", host);
+        // The joystick's finger, lifted, comes back on the right to turn: the stick stays still.
+        Play("touch 0 Ended 400 300\ntouch 0 Began 900 300\ntouch 0 Moved 950 320", host);
         Assert.Equal((false, Vector2.zero), (Obj("Joy").activeSelf, Touch.JoystickValue));
         Assert.Equal(50 * 7 / 60f, Touch.RotationValue.x, 4);
-        Play("touch 1 Ended 950 320", host);
+        Play("touch 0 Ended 950 320", host);
         Assert.Equal(Vector2.zero, Touch.RotationValue);
     }
 
