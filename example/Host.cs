@@ -279,7 +279,7 @@ public class Host
         {
             Buttons(pause.gameObject, labelled[i], labelled[i + 1]);
             Get<UILabel>(labelled[i]).text = labelled[i + 2];
-            Get<nGUI_Select_Language_Pause>(labelled[i]);
+            Get<nGUI_Select_Language_Pause>(labelled[i]).Key = ""; // left blank, as the inspector saves it
         }
 
         Place("CubePickUp", 0, 1, 4, "CubePickUp");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Localizes a single label. The label's own text is used as the lookup key when Key is null.
+/// Localizes a single label. The label's own text is used as the lookup key when Key is empty.
 /// </summary>
 public class nGUI_Select_Language_Pause : MonoBehaviour {
 
@@ -10,7 +10,7 @@ public class nGUI_Select_Language_Pause : MonoBehaviour {
 	void Start ()
     {
         thisLabel = GetComponent<UILabel>();
-        if(Key == null)
+        if(string.IsNullOrEmpty(Key))
         Key = thisLabel.text;
         if (PlayerPrefs.GetInt("Language",0) == 0)
             LanguageManager.LoadLanguageFile(Language.English);
