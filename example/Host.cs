@@ -303,6 +303,6 @@ public class Host
                 foreach (var z in new[] { "Back", "Forward" })
                     Place(y + x + z, x == "Left" ? -0.5f : 0.5f, y == "Up" ? 0.5f : -0.5f, z == "Back" ? -0.5f : 0.5f, parent: rubik);
         Place("CubeDrag", 1.5f, 1, -1, "CubeDrag");
-        Place("CubeIce", -12, 1, 4, "CubeIce");
+        Place("CubeIce", -2, 1, 1, "CubeIce");
     }
 }

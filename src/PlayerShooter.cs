@@ -478,9 +478,10 @@ public class PlayerShooter : MonoBehaviour
 				// which is the grid cell next to the aimed face.
 				position += hit.normal;
 				
-				// A 0.9 radius fits inside the neighbouring unit cell, so it catches anything
-				// occupying that cell. Layer 30, drag cubes and ice cubes block placement.
-				Collider[] colls = Physics.OverlapSphere(position, 0.9f);
+				// A 0.45 radius fits inside the neighbouring unit cell, so it catches anything
+				// occupying that cell and nothing in the cells around it. Layer 30, drag cubes and
+				// ice cubes block placement.
+				Collider[] colls = Physics.OverlapSphere(position, 0.45f);
 		    	
 				for(int i = 0; i < colls.Length; i++)
 				{

@@ -150,7 +150,7 @@ public class LevelTests
         var host = Play("load Level1\naim CubePickUp\ntap ButtonA");
         Assert.Equal((1, new Vector3(2000, 2000, 2000), Vector3.zero), (Shooter.Cubes, Position("CubePickUp"), Obj("CubePickUp").transform.localScale));
         Assert.True(AudioController.IsPlaying("Fire"));
-        Play("aim CubeSetPickUp\ntap ButtonB", host);
+        Play("aim CubeSetPickUp\ntap ButtonB", host); // CubeIce in the next cell, (-2, 1, 1), does not block
         Assert.Equal((0, new Vector3(-1, 1, 1), Vector3.one), (Shooter.Cubes, Position("CubePickUp"), Obj("CubePickUp").transform.localScale));
         Assert.Equal((2, 2), (Player.Interact.Started, Player.Interact.Stopped));
     }
@@ -162,7 +162,7 @@ public class LevelTests
         foreach (var blocker in new[] { "CubeIce", "CubeDrag", "CubeUse" })
         {
             Obj("CubeUse").layer = 30;
-            Obj(blocker).transform.position = new Vector3(-1, 1, 2.3f);
+            Obj(blocker).transform.position = new Vector3(-1, 1, 1.9f);
             Play("tap ButtonB", host);
             Assert.Equal(1, Shooter.Cubes);
             Obj(blocker).transform.position = new Vector3(0, -50, 0);
