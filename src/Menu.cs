@@ -102,7 +102,7 @@ public class Menu : MonoBehaviour {
         // Rebuilt every frame so that a language change to SenName shows at once.
         SenXLabel.text = SenName + " X: " + SenX.value.ToString("f2");
         SenYLabel.text = SenName + " Y: " + SenY.value.ToString("f2");
-        if (DisableSound.value && !AudioController.IsPlaying("MenuSound"))
+        if (!DisableSound.value && !AudioController.IsPlaying("MenuSound"))
         {
             AudioController.Play("MenuSound");
         }
@@ -176,7 +176,7 @@ public class Menu : MonoBehaviour {
 
     void OnContactUs()
     {
-        Application.OpenURL("mailto:contact@studio.example?subject:Cubedise&body:");
+        Application.OpenURL("mailto:contact@studio.example?subject=Cubedise&body=");
     }
 
     void OnFpsMeter()

@@ -232,6 +232,7 @@ public class Pause : MonoBehaviour {
             PlayerPrefs.SetInt("DisableSound", 1);
             cb_AudioController.DisableAudio = false;
             cb_AudioController.Volume = 100f;
+            AudioController.PlayMusicPlaylist();
         }
     }
 

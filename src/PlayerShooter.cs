@@ -453,6 +453,9 @@ public class PlayerShooter : MonoBehaviour
 	{
 		if(Active)
 		{
+			// A cube still shrinking from an earlier press is already taken.
+			if(CubesGiveUp.Contains(hit.transform.gameObject))
+				return;
 			// Only one cube can be in flight. A second pickup before the tween ends overwrites
 			// this field, and DestroyCube then moves only the latest cube.
 			GivingUpCube = hit.transform.gameObject;
