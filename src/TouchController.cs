@@ -51,7 +51,7 @@ public class TouchController : MonoBehaviour {
 	
 	static TouchController instance;
 	
-	int RotationfinderId = -1;
+	int RotationFingerId = -1;
 	
 	public Vector2 Sensitivity = new Vector2(1,1);
 	
@@ -295,13 +295,13 @@ public class TouchController : MonoBehaviour {
 			if(Input.GetMouseButtonDown(0))
 			{
 				// The mouse has no finger id, so 1 is used as a fixed id for the drag.
-				RotationfinderId = 1;
+				RotationFingerId = 1;
 				RotationLastPos = Input.mousePosition;
 			}
 		}
 		if(Input.GetMouseButton(0))
 		{
-			if(RotationfinderId == 1)
+			if(RotationFingerId == 1)
 			{
 				Vector3 Pos = Input.mousePosition;
 				// The mouse delta comes from the last stored position. Touch input uses
@@ -313,10 +313,10 @@ public class TouchController : MonoBehaviour {
 		}
 		if(Input.GetMouseButtonUp(0))
 		{
-			if(RotationfinderId == 1)
+			if(RotationFingerId == 1)
 			{
 				RotationValue = Vector2.zero;
-				RotationfinderId = -1;
+				RotationFingerId = -1;
 			}
 		}
 	}
@@ -347,12 +347,12 @@ public class TouchController : MonoBehaviour {
 				{
 					// Unlike mouse mode, the id holds the real finger id, so input from other
 					// touches is ignored.
-					RotationfinderId = curTouch.fingerId;
+					RotationFingerId = curTouch.fingerId;
 				}
 			}
 			if(curTouch.phase == TouchPhase.Stationary || curTouch.phase == TouchPhase.Moved)
 			{
-				if(RotationfinderId == curTouch.fingerId)
+				if(RotationFingerId == curTouch.fingerId)
 				{
 					Vector2 d = curTouch.deltaPosition;
 					// Set per event, not added up. If the finger stops, the Stationary delta of
@@ -363,10 +363,10 @@ public class TouchController : MonoBehaviour {
 			}
 			if(curTouch.phase == TouchPhase.Canceled || curTouch.phase == TouchPhase.Ended)
 			{
-				if(RotationfinderId == curTouch.fingerId)
+				if(RotationFingerId == curTouch.fingerId)
 				{
 					RotationValue = Vector2.zero;
-					RotationfinderId = -1;
+					RotationFingerId = -1;
 				}
 			}
 		}
