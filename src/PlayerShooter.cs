@@ -33,8 +33,8 @@ public class PlayerShooter : MonoBehaviour
 	/// Cubes the player has taken, in pickup order. Placing uses the last one, so cubes come back
 	/// last-in, first-out.
 	/// </summary>
-	private List<GameObject> CubesGiveUp = new List<GameObject>();
-	private GameObject GivingUpCube;
+	private List<GameObject> CubesPickedUp = new List<GameObject>();
+	private GameObject PickingUpCube;
 	
 	private CharacterController mCharacterController;
 		
@@ -454,19 +454,19 @@ public class PlayerShooter : MonoBehaviour
 		if(Active)
 		{
 			// A cube still shrinking from an earlier press is already taken.
-			if(CubesGiveUp.Contains(hit.transform.gameObject))
+			if(CubesPickedUp.Contains(hit.transform.gameObject))
 				return;
 			// Only one cube can be in flight. A second pickup before the tween ends overwrites
-			// this field, and DestroyCube then moves only the latest cube.
-			GivingUpCube = hit.transform.gameObject;
-			CubesGiveUp.Add(GivingUpCube);
+			// this field, and ParkCube then moves only the latest cube.
+			PickingUpCube = hit.transform.gameObject;
+			CubesPickedUp.Add(PickingUpCube);
 			isOnCubePickUp = false;
 	
 			// The scale shrinks to zero over 0.2 s while spinning. When the tween ends,
-			// DestroyCube counts the cube and parks it.
+			// ParkCube counts the cube and parks it.
 			HOTween.To(hit.transform, 
 			           0.2f, 
-			           new TweenParms().Prop("localScale", new Vector3(0, 0, 0)).Prop("rotation", new Vector3(-360, -360, -360), true).Ease(EaseType.EaseInSine).OnStepComplete(DestroyCube));
+			           new TweenParms().Prop("localScale", new Vector3(0, 0, 0)).Prop("rotation", new Vector3(-360, -360, -360), true).Ease(EaseType.EaseInSine).OnStepComplete(ParkCube));
 		}
 		else
 		{
@@ -504,27 +504,27 @@ public class PlayerShooter : MonoBehaviour
 				{
 					// Index Cubes - 1 is the newest stored cube. The decrement and RemoveAt below
 					// keep the count and the list matched.
-					CubesGiveUp[Cubes - 1].transform.position = position;
+					CubesPickedUp[Cubes - 1].transform.position = position;
 					
-					HOTween.To(CubesGiveUp[Cubes - 1].transform, 
+					HOTween.To(CubesPickedUp[Cubes - 1].transform, 
 			           0.2f, 
 			           new TweenParms().Prop("localScale", new Vector3(1, 1, 1)).Prop("rotation", new Vector3(360, 360, 360), true).Ease(EaseType.EaseInSine));
 		   
 					Cubes --;
-					CubesGiveUp.RemoveAt(Cubes);
+					CubesPickedUp.RemoveAt(Cubes);
 				}
 			}
 		}
 	}
-	private void DestroyCube()
+	private void ParkCube()
 	{
 		Cubes ++;
 		isOnCubePickUp = true;
 		
 		// The cube is parked far outside the level instead of destroyed, so it can be placed again
 		// later. The rotation is reset so it comes back upright.
-		GivingUpCube.transform.position = new Vector3(2000, 2000, 2000);
-		GivingUpCube.transform.eulerAngles = Vector3.zero;
+		PickingUpCube.transform.position = new Vector3(2000, 2000, 2000);
+		PickingUpCube.transform.eulerAngles = Vector3.zero;
 	}
 	
 	private void OnCubeUse(RaycastHit hit, bool Active)
