@@ -23,8 +23,7 @@ public class nGUI_Select_Level : MonoBehaviour {
         // it needs Open set to be playable.
         if (!Open && !LiteLabel)
         {
-            int l = Level - 1;
-            Open = PlayerPrefs.GetInt("Level" + l, 0) == 1 ? true : false;
+            Open = PlayerPrefs.GetInt("Level" + (Level - 1), 0) == 1 ? true : false;
             if (!Open)
                 nLabel.color = new Color(nLabel.color.r, nLabel.color.g, nLabel.color.b, 0.5f);
         }
